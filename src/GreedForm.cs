@@ -393,6 +393,7 @@ namespace Greed
 			toolBar1.Buttons.Add(toolBarButton1);
 			toolBar1.Buttons.Add(toolBarButton2);
 			toolBar1.ButtonClick += new ToolBarButtonClickEventHandler(toolBar1_ButtonClick);
+			toolBar1.Dock = DockStyle.Bottom;
 			this.Controls.Add(toolBar1);
 
 			toolBar1.ImageList = imageList1;
@@ -549,6 +550,7 @@ namespace Greed
 			// 
 			// GreedForm
 			// 
+			this.ClientSize = new System.Drawing.Size(240, 300);
 			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
 			this.Menu = this.mainMenu1;
 			this.Text = "Greed";

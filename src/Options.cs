@@ -71,6 +71,7 @@ namespace Greed
 		private System.Windows.Forms.ComboBox ddlPlaysFirst;
 		private System.Windows.Forms.CheckBox cbSound;
 		private System.Windows.Forms.CheckBox cbNewGame;
+		private System.Windows.Forms.Button btnOK;
 		public Options()
 		{
 			InitializeComponent();
@@ -95,6 +96,7 @@ namespace Greed
 			this.ddlPlaysFirst = new System.Windows.Forms.ComboBox();
 			this.cbNewGame = new System.Windows.Forms.CheckBox();
 			this.cbSound = new System.Windows.Forms.CheckBox();
+			this.btnOK = new System.Windows.Forms.Button();
 			this.label1.Location = new System.Drawing.Point(8, 8);
 			this.label1.Text = "Level";
 			this.label2.Location = new System.Drawing.Point(8, 32);
@@ -136,6 +138,11 @@ namespace Greed
 			this.cbNewGame.CheckStateChanged += new System.EventHandler(this.cbNewGame_CheckStateChanged);
 			this.cbSound.Location = new System.Drawing.Point(112, 224);
 			this.cbSound.Text = "Sound";
+			this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
+			this.btnOK.Location = new System.Drawing.Point(8, 240);
+			this.btnOK.Size = new System.Drawing.Size(72, 24);
+			this.btnOK.Text = "OK";
+			this.Controls.Add(this.btnOK);
 			this.Controls.Add(this.cbSound);
 			this.Controls.Add(this.cbNewGame);
 			this.Controls.Add(this.ddlPlaysFirst);
@@ -148,6 +155,7 @@ namespace Greed
 			this.Controls.Add(this.label3);
 			this.Controls.Add(this.label2);
 			this.Controls.Add(this.label1);
+			this.AcceptButton = this.btnOK;
 			this.Text = "Greed Options";
 			this.Load += new System.EventHandler(this.Options_Load);
 		}
