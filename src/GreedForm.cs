@@ -343,7 +343,6 @@ namespace Greed
 			Graphics gx = e.Graphics;
 
 			DrawScreen(gx, e.ClipRectangle, true);
-			gx.Dispose();
 
 			return;
 		}//OnPaint

@@ -168,6 +168,9 @@ namespace Greed
 		}
 		public void Undo()
 		{	
+			// The computer's opening move has no human move before it, so it is not taken back.
+			if (m_ComputerIsPlaying && m_HumanMoveCount == 0)
+				return;
 			UndoLastMove();
 			// Against the computer, this removes its reply and then the human's move, so the human
 			// is to move again. A step is skipped when that side has nothing to take back.

@@ -67,6 +67,12 @@ namespace Greed.Tests
 			Assert.Equal(-1, game.HumanLastMove);
 			Assert.Equal(-1, game.ComputerLastMove);
 			Assert.Equal(0, game.HumanScore + game.ComputerScore);
+
+			// When the computer opened, its opening stays and the human is still to move.
+			game.NewGame(GreedGame.COMPUTER_PLAYER, 1, true);
+			game.Undo();
+			Assert.Equal(GreedGame.HUMAN_PLAYER, game.CurrentPlayer);
+			Assert.Equal(GreedGame.COMPUTER_PLAYER, game.GameBoard.m_Board[game.ComputerLastMove]);
 		}
 
 		[Fact]
