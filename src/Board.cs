@@ -12,18 +12,18 @@ namespace Greed
 
 		public Board()
 		{
-			m_Board = new int[121];
+			m_Board = new int[GreedGame.BOARD_SIZE];
 			ClearBoard();
 		}
 
 		public void ClearBoard()
 		{
 			//Clear the static board
-			for(int y = 0; y < 121; y++)
+			for(int y = 0; y < GreedGame.BOARD_SIZE; y++)
 				m_Board[y] = 0;
 
 			//Mark the center space
-			m_Board[60] = 666;
+			m_Board[GreedGame.CENTER_SQUARE] = 666;
 
 			return;
 		}
@@ -43,7 +43,7 @@ namespace Greed
 			GreedGame.UnPack(p, out x, out y);
 
 			//In the center starter block
-			if(Math.Abs(x-5) <= 1 && Math.Abs(y-5) <= 1)
+			if(Math.Abs(x-GreedGame.CENTER_POS) <= 1 && Math.Abs(y-GreedGame.CENTER_POS) <= 1)
 				return true;
 
 			//Another block of the oponent is above
@@ -91,7 +91,7 @@ namespace Greed
 			//Move to the next one
 			lastMove++;
 
-			for(int i = lastMove; i < 121; i++){
+			for(int i = lastMove; i < GreedGame.BOARD_SIZE; i++){
 				if(ValidMove(i, opponent) == true)
 					return i;
 			}
@@ -107,7 +107,7 @@ namespace Greed
 		{
 			int numValidMoves = 0;
 
-			for(int i = 0; i < 121; i++){
+			for(int i = 0; i < GreedGame.BOARD_SIZE; i++){
 				if(ValidMove(i, opponent) == true){
 					ValidMoves[numValidMoves] = i;
 					numValidMoves++;

@@ -31,7 +31,7 @@ namespace Greed
 
 		public BoardValues()
 		{
-			m_Values = new int[121];
+			m_Values = new int[GreedGame.BOARD_SIZE];
 			m_NumberNegativeValues = 15;
 			m_NumberPositiveValues = 30;
 		}
@@ -44,13 +44,13 @@ namespace Greed
 		{
 			var rand = new System.Random();
 
-			for(var i = 0; i < 121; m_Values[i++] = 0);
+			for(var i = 0; i < GreedGame.BOARD_SIZE; m_Values[i++] = 0);
 
 			for(var i = 0; i < m_NumberNegativeValues; i++){
 				var Value = (int)(rand.NextDouble() * 4) + 1; //Get 1-4
-				var p = (int)(rand.NextDouble() * 121); //Get 0-120
+				var p = (int)(rand.NextDouble() * GreedGame.BOARD_SIZE); //Get 0-120
 				// The center is never given a value; the draw is retried without counting it.
-				if(p == 60){
+				if(p == GreedGame.CENTER_SQUARE){
 					i--;
 					continue;
 				}
@@ -59,8 +59,8 @@ namespace Greed
 
 			for(var i = 0; i < m_NumberPositiveValues; i++){
 				var Value = (int)(rand.NextDouble() * 6) + 5; //Get 5-10
-				var p = (int)(rand.NextDouble() * 121); //Get 0-120
-				if(p == 60){
+				var p = (int)(rand.NextDouble() * GreedGame.BOARD_SIZE); //Get 0-120
+				if(p == GreedGame.CENTER_SQUARE){
 					i--;
 					continue;
 				}
@@ -75,8 +75,8 @@ namespace Greed
 		public int BoardTotal()
 		{
 			var sum = 0;
-			for(var i = 0; i < 121; i++){
-				if(i != 60)
+			for(var i = 0; i < GreedGame.BOARD_SIZE; i++){
+				if(i != GreedGame.CENTER_SQUARE)
 					sum += m_Values[i];
 			}
 			return sum;

@@ -78,7 +78,7 @@ namespace Greed
 
 			// Checking xpos < 0 separately is needed because integer division rounds -5/20 to 0,
 			// which would otherwise accept a click in the margin.
-			if(xpos < 0 || sx >= 11 || ypos < 0 || sy >= 11){
+			if(xpos < 0 || sx >= GreedGame.BOARD_WIDTH || ypos < 0 || sy >= GreedGame.BOARD_WIDTH){
 				if(m_Sound == true)
 					m_InvalidSound.Play();
 			}
@@ -209,14 +209,14 @@ namespace Greed
 			int x, y, bx, by;
 
 			//Draw the pieces and background
-			for(int i = 0; i < 121; i++){
+			for(int i = 0; i < GreedGame.BOARD_SIZE; i++){
 
 				GreedGame.UnPack(i, out bx, out by);
 				x = bx * 20 + 10;
 				y = by * 20 + 10;
 				// The center and the two last-move markers are drawn before the cell contents, so
 				// they take priority.
-				if(i == 60){
+				if(i == GreedGame.CENTER_SQUARE){
 					//Center square
 					gx.DrawImage(m_StoneImages[4], x, y);
 				}
@@ -228,10 +228,10 @@ namespace Greed
 				}
 				else{
 					switch(m_Game.GameBoard.m_Board[i]){
-						case -1:
+						case GreedGame.HUMAN_PLAYER:
 							gx.DrawImage(m_StoneImages[0], x, y);
 							break;
-						case 1:
+						case GreedGame.COMPUTER_PLAYER:
 							gx.DrawImage(m_StoneImages[1], x, y);
 							break;
 						case 0:
@@ -276,7 +276,7 @@ namespace Greed
 			x = bx * 20 + 10;
 			y = by * 20 + 10;
 			// The hint is drawn in the current player's stone colour.
-			if(m_Game.CurrentPlayer == -1)
+			if(m_Game.CurrentPlayer == GreedGame.HUMAN_PLAYER)
 				gx.DrawImage(m_StoneImages[0], x, y);
 			else
 				gx.DrawImage(m_StoneImages[1], x, y);
@@ -453,7 +453,7 @@ namespace Greed
 			m_Game = new GreedGame();
 
 			//Create the initial Game Varables
-			m_FirstPlayer = -1;
+			m_FirstPlayer = GreedGame.HUMAN_PLAYER;
 			m_Level = 1; //Easiest level
 			m_ComputerPlaying = true; //Play vs Computer
 

@@ -170,7 +170,7 @@ namespace Greed
 				ddlPlayer2.SelectedIndex = 0;
 			else
 				ddlPlayer2.SelectedIndex = 1;
-			if (m_FirstPlayer == -1)
+			if (m_FirstPlayer == GreedGame.HUMAN_PLAYER)
 				ddlPlaysFirst.SelectedIndex = 0;
 			else
 				ddlPlaysFirst.SelectedIndex = 1;
@@ -191,9 +191,9 @@ namespace Greed
 			// "Player 2" maps to 1 and "Player 1" to -1, the values GreedGame uses for the
 			// computer and the human.
 			if (ddlPlaysFirst.SelectedIndex == 1)
-				m_FirstPlayer = 1;
+				m_FirstPlayer = GreedGame.COMPUTER_PLAYER;
 			else
-				m_FirstPlayer = -1;
+				m_FirstPlayer = GreedGame.HUMAN_PLAYER;
 			if (ddlPlayer2.SelectedIndex == 0)
 				m_ComputerPlaying = true;
 			else

@@ -130,23 +130,23 @@ namespace Greed.Tests
 		public void ValidMoveDoesNotWrapAtTheBoardsEdges()
 		{
 			var board = new Board();
-			Assert.True(board.ValidMove(GreedGame.Pack(4, 4), -1));
-			Assert.False(board.ValidMove(GreedGame.Pack(3, 3), -1));
-			Assert.False(board.ValidMove(0, -1));
-			Assert.False(board.ValidMove(120, -1));
+			Assert.True(board.ValidMove(GreedGame.Pack(4, 4), GreedGame.HUMAN_PLAYER));
+			Assert.False(board.ValidMove(GreedGame.Pack(3, 3), GreedGame.HUMAN_PLAYER));
+			Assert.False(board.ValidMove(0, GreedGame.HUMAN_PLAYER));
+			Assert.False(board.ValidMove(120, GreedGame.HUMAN_PLAYER));
 
 			// A stone on the left edge touches nothing at the end of the row above.
-			board.PlacePiece(GreedGame.Pack(0, 4), -1);
-			Assert.False(board.ValidMove(GreedGame.Pack(10, 3), -1));
-			Assert.False(board.ValidMove(GreedGame.Pack(10, 2), -1));
-			Assert.True(board.ValidMove(GreedGame.Pack(1, 3), -1));
-			Assert.True(board.ValidMove(GreedGame.Pack(0, 5), -1));
+			board.PlacePiece(GreedGame.Pack(0, 4), GreedGame.HUMAN_PLAYER);
+			Assert.False(board.ValidMove(GreedGame.Pack(10, 3), GreedGame.HUMAN_PLAYER));
+			Assert.False(board.ValidMove(GreedGame.Pack(10, 2), GreedGame.HUMAN_PLAYER));
+			Assert.True(board.ValidMove(GreedGame.Pack(1, 3), GreedGame.HUMAN_PLAYER));
+			Assert.True(board.ValidMove(GreedGame.Pack(0, 5), GreedGame.HUMAN_PLAYER));
 
 			// A stone on the right edge touches nothing at the start of the rows below.
-			board.PlacePiece(GreedGame.Pack(10, 6), -1);
-			Assert.False(board.ValidMove(GreedGame.Pack(0, 7), -1));
-			Assert.False(board.ValidMove(GreedGame.Pack(0, 8), -1));
-			Assert.True(board.ValidMove(GreedGame.Pack(9, 7), -1));
+			board.PlacePiece(GreedGame.Pack(10, 6), GreedGame.HUMAN_PLAYER);
+			Assert.False(board.ValidMove(GreedGame.Pack(0, 7), GreedGame.HUMAN_PLAYER));
+			Assert.False(board.ValidMove(GreedGame.Pack(0, 8), GreedGame.HUMAN_PLAYER));
+			Assert.True(board.ValidMove(GreedGame.Pack(9, 7), GreedGame.HUMAN_PLAYER));
 		}
 	}
 }
