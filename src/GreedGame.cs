@@ -42,7 +42,7 @@ namespace Greed
 		/// Maps a square's value index to its points. Index 6 is worth 5, indices 1 to 4 are
 		/// negative, and index 0 is worth nothing.
 		/// </summary>
-		private int[] ScoreToImageMap = 
+		private int[] ValueToScoreMap = 
 			{ 0, -50, -20, -10, -5, 1, 5, 10, 20, 50, 100 };
 
 		/// <summary>
@@ -346,20 +346,20 @@ namespace Greed
 			{
 				if (m_Boards.m_Board[i] == HUMAN_PLAYER)
 				{	
-					m_HumanScore += ScoreToImageMap[m_BoardValues.m_Values[i]];
+					m_HumanScore += ValueToScoreMap[m_BoardValues.m_Values[i]];
 				}
 				if (m_Boards.m_Board[i] == COMPUTER_PLAYER)
 				{
-					m_ComputerScore += ScoreToImageMap[m_BoardValues.m_Values[i]];
+					m_ComputerScore += ValueToScoreMap[m_BoardValues.m_Values[i]];
 				}
 			}
 			// The -1 sentinel means that side has not moved yet, which gives 0 points.
 			if (m_HumanMoves[m_HumanMoveCount] >= 0)
-				m_HumanLastMovePoint = ScoreToImageMap[m_BoardValues.m_Values[m_HumanMoves[m_HumanMoveCount]]];
+				m_HumanLastMovePoint = ValueToScoreMap[m_BoardValues.m_Values[m_HumanMoves[m_HumanMoveCount]]];
 			else
 				m_HumanLastMovePoint = 0;
 			if (m_ComputerMoves[m_ComputerMoveCount] >= 0)
-				m_ComputerLastMovePoint = ScoreToImageMap[m_BoardValues.m_Values[m_ComputerMoves[m_ComputerMoveCount]]];
+				m_ComputerLastMovePoint = ValueToScoreMap[m_BoardValues.m_Values[m_ComputerMoves[m_ComputerMoveCount]]];
 			else
 				m_ComputerLastMovePoint = 0;
 		}
@@ -374,15 +374,15 @@ namespace Greed
 			int val = 0;
 			// Set when some empty square still carries positive points; only then is the scale-up
 			// skipped.
-			bool emptyAreWorthless = false;
+			bool pointsLeft = false;
 			for (int i = 0; i < BOARD_SIZE; i++)
 			{	
-				if (m_Boards.m_Board[i] == 0 && ScoreToImageMap[m_BoardValues.m_Values[i]] > 0)
-					emptyAreWorthless = true;
+				if (m_Boards.m_Board[i] == 0 && ValueToScoreMap[m_BoardValues.m_Values[i]] > 0)
+					pointsLeft = true;
 				val += m_Boards.m_Board[i] * 
-					ScoreToImageMap[m_BoardValues.m_Values[i]];
+					ValueToScoreMap[m_BoardValues.m_Values[i]];
 			}
-			if (!emptyAreWorthless)
+			if (!pointsLeft)
 				val *= 10000;
 			return val;
 		}
@@ -393,7 +393,7 @@ namespace Greed
 		{	
 			for (int i = 0; i < BOARD_SIZE; i++)
 			{	
-				if (m_Boards.m_Board[i] == 0 && ScoreToImageMap[m_BoardValues.m_Values[i]] > 0)
+				if (m_Boards.m_Board[i] == 0 && ValueToScoreMap[m_BoardValues.m_Values[i]] > 0)
 					return true;
 			}
 			return false;
