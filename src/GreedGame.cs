@@ -21,7 +21,7 @@ namespace Greed
 
 		public int m_GameState;
 
-		private Board			m_Boards;
+		private Board			m_GameBoard;
 		private BoardValues		m_BoardValues;
 		private int[]			m_HumanMoves;
 		private int[]			m_ComputerMoves;
@@ -63,7 +63,7 @@ namespace Greed
 		public GreedGame()
 		{
 			m_GameState = 0;
-			m_Boards = new Board();
+			m_GameBoard = new Board();
 			m_BoardValues = new BoardValues();
 			// Index 0 holds the -1 sentinel and moves start at index 1, so each side has room for
 			// 69 moves. Each count is the index of that side's latest move.
@@ -72,7 +72,7 @@ namespace Greed
 		}
 		public Board GameBoard
 		{
-			get { return m_Boards; }
+			get { return m_GameBoard; }
 		}
 		public BoardValues GameBoardValues
 		{
@@ -113,12 +113,12 @@ namespace Greed
 		public bool ValidMoveForCurrentPlayer(int c, int r)
 		{	
 			int pos = GreedGame.Pack(c, r);
-			return (m_Boards.ValidMove(pos, m_CurrentPlayer * -1));
+			return (m_GameBoard.ValidMove(pos, m_CurrentPlayer * -1));
 		}
 		public void PlacePieceForCurrentPlayer(int c, int r)
 		{	
 			int pos = GreedGame.Pack(c, r);
-			m_Boards.PlacePiece(pos, m_CurrentPlayer);
+			m_GameBoard.PlacePiece(pos, m_CurrentPlayer);
 			SetLastMove(pos, m_CurrentPlayer);
 		}
 		/// <summary>
@@ -154,7 +154,7 @@ namespace Greed
 			m_CurrentPlayer = FirstPlayer * -1;
 			m_Level = Level;
 			m_ComputerIsPlaying = ComputerIsPlaying;
-			m_Boards.ClearBoard();
+			m_GameBoard.ClearBoard();
 			m_BoardValues.GenerateValues();
 			m_HumanScore = 0;
 			m_ComputerScore = 0;
@@ -186,7 +186,7 @@ namespace Greed
 			{
 				if (m_ComputerMoveCount > 0)
 				{	
-					m_Boards.PlacePiece(m_ComputerMoves[m_ComputerMoveCount], 0);
+					m_GameBoard.PlacePiece(m_ComputerMoves[m_ComputerMoveCount], 0);
 					m_ComputerMoveCount--;
 					m_CurrentPlayer *= -1;
 				}
@@ -195,7 +195,7 @@ namespace Greed
 			{	
 				if (m_HumanMoveCount > 0)
 				{	
-					m_Boards.PlacePiece(m_HumanMoves[m_HumanMoveCount], 0);
+					m_GameBoard.PlacePiece(m_HumanMoves[m_HumanMoveCount], 0);
 					m_HumanMoveCount--;
 					m_CurrentPlayer *= -1;
 				}
@@ -219,7 +219,7 @@ namespace Greed
 			int move = PlayPlayer(player);
 			if (move >= 0)
 			{	
-				m_Boards.PlacePiece(move, player);
+				m_GameBoard.PlacePiece(move, player);
 				SetLastMove(move, player);
 				return(true);
 			}
@@ -239,7 +239,7 @@ namespace Greed
 			else
 				bestmove = int.MaxValue;
 
-			count = m_Boards.GetValidMoveList(ref nAvailMoves, player * -1);
+			count = m_GameBoard.GetValidMoveList(ref nAvailMoves, player * -1);
 			if (count == 0)
 				return(-1);
 			
@@ -250,7 +250,7 @@ namespace Greed
 
 			for (int i = 0; i < count; i++) 
 			{
-				m_Boards.PlacePiece(nAvailMoves[i], player);
+				m_GameBoard.PlacePiece(nAvailMoves[i], player);
 
 				ret = MinMaxAB(num_levels, player * -1, 
 					int.MinValue, int.MaxValue);
@@ -281,7 +281,7 @@ namespace Greed
 					}
 				}
 				// Removes the trial piece, leaving the board as it was found.
-				m_Boards.PlacePiece(nAvailMoves[i], 0);
+				m_GameBoard.PlacePiece(nAvailMoves[i], 0);
 			}
 
 			Random rnd = new Random();
@@ -298,7 +298,7 @@ namespace Greed
 			if (depth <= 0)
 				return(Evaluate());
 			
-			move = m_Boards.GetNextValidMove(-1, player * -1);
+			move = m_GameBoard.GetNextValidMove(-1, player * -1);
 			if (move < 0)
 			{	
 				// A side with no move scores 9999999 in its own favour: positive for the computer,
@@ -312,13 +312,13 @@ namespace Greed
 				// maximizing function
 				while (move > -1 && alpha <= beta)
 				{
-					m_Boards.PlacePiece(move, player);
+					m_GameBoard.PlacePiece(move, player);
 					val = MinMaxAB(depth - 1, player * -1, alpha, beta);
 					if (val > alpha)
 						alpha = val;
-					m_Boards.PlacePiece(move, 0);
+					m_GameBoard.PlacePiece(move, 0);
 
-					move = m_Boards.GetNextValidMove(move, player * -1);
+					move = m_GameBoard.GetNextValidMove(move, player * -1);
 				}
 				return alpha;
 			}
@@ -327,13 +327,13 @@ namespace Greed
 				// minimizing function
 				while (move > -1 && alpha <= beta)
 				{
-					m_Boards.PlacePiece(move, player);
+					m_GameBoard.PlacePiece(move, player);
 					val = MinMaxAB(depth - 1, player * -1, alpha, beta);
 					if (val < beta)
 						beta = val;
-					m_Boards.PlacePiece(move, 0);
+					m_GameBoard.PlacePiece(move, 0);
 
-					move = m_Boards.GetNextValidMove(move, player * -1);
+					move = m_GameBoard.GetNextValidMove(move, player * -1);
 				}
 				return beta;
 			}
@@ -344,11 +344,11 @@ namespace Greed
 			m_ComputerScore = 0;
 			for (int i = 0; i < BOARD_SIZE; i++)
 			{
-				if (m_Boards.m_Board[i] == HUMAN_PLAYER)
+				if (m_GameBoard.m_Board[i] == HUMAN_PLAYER)
 				{	
 					m_HumanScore += ValueToScoreMap[m_BoardValues.m_Values[i]];
 				}
-				if (m_Boards.m_Board[i] == COMPUTER_PLAYER)
+				if (m_GameBoard.m_Board[i] == COMPUTER_PLAYER)
 				{
 					m_ComputerScore += ValueToScoreMap[m_BoardValues.m_Values[i]];
 				}
@@ -377,9 +377,9 @@ namespace Greed
 			bool pointsLeft = false;
 			for (int i = 0; i < BOARD_SIZE; i++)
 			{	
-				if (m_Boards.m_Board[i] == 0 && ValueToScoreMap[m_BoardValues.m_Values[i]] > 0)
+				if (m_GameBoard.m_Board[i] == 0 && ValueToScoreMap[m_BoardValues.m_Values[i]] > 0)
 					pointsLeft = true;
-				val += m_Boards.m_Board[i] * 
+				val += m_GameBoard.m_Board[i] * 
 					ValueToScoreMap[m_BoardValues.m_Values[i]];
 			}
 			if (!pointsLeft)
@@ -393,7 +393,7 @@ namespace Greed
 		{	
 			for (int i = 0; i < BOARD_SIZE; i++)
 			{	
-				if (m_Boards.m_Board[i] == 0 && ValueToScoreMap[m_BoardValues.m_Values[i]] > 0)
+				if (m_GameBoard.m_Board[i] == 0 && ValueToScoreMap[m_BoardValues.m_Values[i]] > 0)
 					return true;
 			}
 			return false;
