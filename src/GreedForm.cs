@@ -454,7 +454,7 @@ namespace Greed
 
 			//Create the initial Game Varables
 			m_FirstPlayer = GreedGame.HUMAN_PLAYER;
-			m_Level = 1; //Easiest level
+			m_Level = 1; //Medium level
 			m_ComputerPlaying = true; //Play vs Computer
 
 			// These override the defaults of 15 and 30 set in BoardValues.
